@@ -77,7 +77,6 @@ public class PasoConfiguracionEnvio : UserControl, IPasoWizard
                 using var dlg = new FolderBrowserDialog
                 {
                     Description = "Selecciona la carpeta de ficheros",
-                    UseDescriptionForTitle = true,
                     ShowNewFolderButton = true
                 };
                 if (dlg.ShowDialog() == DialogResult.OK)
@@ -189,7 +188,7 @@ public class PasoConfiguracionEnvio : UserControl, IPasoWizard
             // Blank lines are dropped, so "a\r\n\r\n b \r\n" gives ["a", "b"]. When the whole
             // folder is chosen, Ficheros keeps its previous value.
             _config.Ficheros = _txtFicheros.Text
-                .Split('\n', StringSplitOptions.RemoveEmptyEntries)
+                .Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(f => f.Trim())
                 .Where(f => !string.IsNullOrEmpty(f))
                 .ToList();
