@@ -2,6 +2,7 @@ using BackupSystem.Client.Installer.Forms;
 using BackupSystem.Client.Installer.Models;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -11,11 +12,15 @@ namespace BackupSystem.Client.Installer.Tests;
 public class FormWizardTests : IDisposable
 {
     private readonly ConfiguracionInstalacion _config = new();
-    private readonly FormWizard _wizard;
+    private FormWizard _wizard;
 
-    public FormWizardTests()
+    public FormWizardTests() => Abrir();
+
+    // As Program.Main does, with its optional argument.
+    private void Abrir(string rutaMigracionVB6 = null)
     {
-        _wizard = new FormWizard(_config);
+        _wizard?.Dispose();
+        _wizard = new FormWizard(_config, rutaMigracionVB6);
         _wizard.Show();
     }
 
@@ -114,5 +119,45 @@ public class FormWizardTests : IDisposable
         Assert.Equal("23:45", _config.ApagarHora);
         Assert.Equal(DialogResult.OK, _wizard.DialogResult);
         Assert.False(_wizard.Visible);
+    }
+
+    [Fact]
+    public void MigracionVB6_MuestraLosValoresYHabilitaCompresion()
+    {
+        var ruta = Path.GetTempFileName();
+        File.WriteAllLines(ruta, new[]
+        {
+            "[Configuracion]",
+            "RutaFicheros=D:\\Datos\\Envio",
+            "PorCarpeta=0",
+            "",
+            "LimpiezaPostEnvio=1",
+            "ItemZipper=Nominas|D:\\Datos\\Nominas|Carpeta",
+            "Otra=1",
+            "ItemZipper=Facturas|D:\\Datos\\facturas.mdb|Fichero"
+        });
+        try
+        {
+            Abrir(ruta);
+        }
+        finally
+        {
+            File.Delete(ruta);
+        }
+        var lineas = new[] { "Nominas|D:\\Datos\\Nominas|Carpeta", "Facturas|D:\\Datos\\facturas.mdb|Fichero" };
+        var envio = Paso<PasoConfiguracionEnvio>();
+        var tareas = Paso<PasoConfiguracionTareas>();
+
+        Assert.Equal("D:\\Datos\\Envio", Buscar<TextBox>(envio, 0).Text);
+        Assert.False(Casilla(envio, "Enviar todos los ficheros de la carpeta").Checked);
+        Assert.True(Casilla(envio, "Eliminar ficheros tras el envío").Checked);
+        Assert.Equal(string.Join("\r\n", lineas), Buscar<TextBox>(envio, 1).Text);
+        Assert.Contains(Todos(envio), c => c.Text == "Configuración cargada desde VB6 ✓");
+        Assert.True(Casilla(tareas, "Habilitar compresión automática").Checked);
+        Assert.True(Buscar<TextBox>(tareas, 0).Enabled);
+
+        Siguiente.PerformClick();
+
+        Assert.Equal(lineas, _config.Ficheros);
     }
 }

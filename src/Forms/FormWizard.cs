@@ -7,7 +7,8 @@ namespace BackupSystem.Client.Installer.Forms;
 
 /// <summary>
 /// Shows the steps one at a time. "Siguiente" moves on only when the current step validates; on
-/// the last step it reads "Finalizar" and closes the wizard with DialogResult.OK.
+/// the last step it reads "Finalizar" and closes the wizard with DialogResult.OK. Given the old VB6
+/// client's settings file, it loads it before showing and starts the steps on the migrated values.
 /// </summary>
 public class FormWizard : Form
 {
@@ -16,13 +17,11 @@ public class FormWizard : Form
     private readonly UserControl[] _pasos;
     private int _indice;
 
-    public FormWizard(ConfiguracionInstalacion config)
+    public FormWizard(ConfiguracionInstalacion config, string rutaMigracionVB6 = null)
     {
-        _pasos = new UserControl[]
-        {
-            new PasoConfiguracionEnvio(config),
-            new PasoConfiguracionTareas(config)
-        };
+        var pasoEnvio = new PasoConfiguracionEnvio(config);
+        var pasoTareas = new PasoConfiguracionTareas(config);
+        _pasos = new UserControl[] { pasoEnvio, pasoTareas };
 
         Text = "Instalación del cliente de copias";
         ClientSize = new Size(600, 480);
@@ -48,6 +47,17 @@ public class FormWizard : Form
         Controls.Add(_panelPaso);
         Controls.Add(_btnSiguiente);
         MostrarPaso(0);
+
+        if (rutaMigracionVB6 != null)
+        {
+            MigracionVB6.Cargar(rutaMigracionVB6, config);
+            pasoEnvio.CargarDesdeMigracionVB6();
+            // The old client compressed these items, so compression stays on.
+            if (config.ItemsZipper.Count > 0)
+            {
+                pasoTareas.HabilitarCompresion();
+            }
+        }
     }
 
     private void MostrarPaso(int indice)
