@@ -155,10 +155,10 @@ public class PasoConfiguracionEnvio : UserControl, IPasoWizard
         if (_config.ItemsZipper?.Count > 0)
         {
             // A null or empty ItemsZipper leaves the text box unchanged. Otherwise each item
-            // becomes one "Nombre|Ruta|Tipo" line, joined with CRLF.
+            // becomes one line holding its path, joined with CRLF, as the file list expects.
             _txtFicheros.Text = string.Join("\r\n",
                 _config.ItemsZipper.Select(i =>
-                $"{i.Nombre}|{i.Ruta}|{i.Tipo}"));
+                i.Ruta));
         }
 
         _lblEstado.ForeColor = Color.Green;

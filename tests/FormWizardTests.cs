@@ -144,7 +144,7 @@ public class FormWizardTests : IDisposable
         {
             File.Delete(ruta);
         }
-        var lineas = new[] { "Nominas|D:\\Datos\\Nominas|Carpeta", "Facturas|D:\\Datos\\facturas.mdb|Fichero" };
+        var lineas = new[] { "D:\\Datos\\Nominas", "D:\\Datos\\facturas.mdb" };
         var envio = Paso<PasoConfiguracionEnvio>();
         var tareas = Paso<PasoConfiguracionTareas>();
 
